@@ -14,6 +14,7 @@ public class BattleControllerSP : MonoBehaviour {
 
     void Start () {
         singlePlayerStarter = SinglePlayerStarter.s_Instance;
+        audioSource = GetComponent<AudioSource>();
 
         
 

@@ -9,7 +9,7 @@ public class singleplayerUI : MonoBehaviour {
     public Text finalText;
 
     // Use this for initialization
-    void OnAwake()
+    void Awake()
     {
         HUD.SetActive(true);
         deathMenu.SetActive(false);
