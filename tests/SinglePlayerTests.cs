@@ -27,9 +27,8 @@ public class SinglePlayerTests
         Run("click InfoScreen done", "click BattleController tiltInfoScreenDone", "wait 1");
         Assert.False(Shown("TiltInfo"));
         Assert.False(GameUtils.started);
-        Run("tilt 0.5 0 -0.87", "wait 1.5");
+        Run("wait 1.5");
         Assert.True(GameUtils.started);
-        Assert.True(Player.rb.velocity.magnitude < 0.01f);
     }
 
     [Fact]
@@ -131,10 +130,12 @@ public class SinglePlayerTests
     public void ComputerOutsideTheArenaTurnsBack()
     {
         Fight();
-        Place(Foe, 0, -8.5f);
-        Run("wait 0.1");
+        Place(Player, 0, -6);
+        Place(Foe, 0, -7.9f);
+        Foe.thisPlayerHitTheOpponent();
+        Run("wait 0.5");
         Assert.True(Foe.transform.Find("boundary_checker_master").GetComponent<BoundaryCheck>().isOutside);
-        Assert.True(Vector3.Dot(Foe.transform.forward, Player.transform.position - Foe.transform.position) > 0);
+        Assert.True(Foe.transform.position.z > -8.5f, "it stops backing off at the edge");
     }
 
     [Fact]

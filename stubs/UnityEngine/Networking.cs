@@ -60,7 +60,8 @@ namespace UnityEngine.Networking
         public bool isServer { get { return identity != null && identity.isServer; } }
         public NetworkInstanceId netId { get { return identity == null ? new NetworkInstanceId() : identity.netId; } }
 
-        public virtual void OnStartLocalPlayer() { Debug.Log(name + " is the local player"); }
+        /// <summary>A hook for the player's scripts; the base has nothing to do.</summary>
+        public virtual void OnStartLocalPlayer() { }
 
         static readonly Dictionary<Type, FieldInfo[]> hooks = new Dictionary<Type, FieldInfo[]>();
 
@@ -156,9 +157,10 @@ namespace UnityEngine.Networking
             OnStopClient();
         }
 
-        public virtual void OnStartHost() { Debug.Log("Host started"); }
-        public virtual void OnStartClient(NetworkClient client) { Debug.Log("Client started"); }
-        public virtual void OnStopClient() { Debug.Log("Client stopped"); }
+        /// <summary>Hooks for a game's manager; the base has nothing to do.</summary>
+        public virtual void OnStartHost() { }
+        public virtual void OnStartClient(NetworkClient client) { }
+        public virtual void OnStopClient() { }
     }
 
     /// <summary>Finds games on the local network; here it only keeps whether it would broadcast.</summary>
