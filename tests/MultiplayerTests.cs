@@ -97,11 +97,17 @@ public class MultiplayerTests
     public void LastFighterStandingWinsAndPlayersLeave()
     {
         Host();
-        Join("Rival");
-        Run("remote 2 CmdPlayerDied 2", "wait 2.9");
+        Fighter rival = Join("Rival");
+        Join("Third");
+        Run("remote 3 CmdPlayerDied 3", "wait 3.1");
+        Assert.False(Shown("EndingScreen"));
+        Host1.health = 5;
+        Run("remote 2 CmdPlayerPunched 2 punch", "wait 2.9");
+        Assert.True(Host1.dead);
+        Assert.Same(rival.transform, Get<SmoothFollow>("Main Camera").target);
         Assert.False(Shown("EndingScreen"));
         Run("wait 0.2");
-        Assert.Equal("Winner is Elvaro!", Text("WinnerName"));
+        Assert.Equal("Winner is Rival!", Text("WinnerName"));
         Run("click UI pressedBackToLobbyButton", "wait 0.1");
         Assert.Equal("lobby", SceneManager.GetActiveScene().name);
         Host();

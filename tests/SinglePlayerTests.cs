@@ -110,6 +110,7 @@ public class SinglePlayerTests
         Assert.Equal(0, Foe.health);
         Assert.Equal(FighterStates.DEAD, Foe.currentState);
         Assert.Equal(FighterStates.CELEBRATE, Player.currentState);
+        Assert.Same(Player.transform, Get<SmoothFollow>("Main Camera").target);
     }
 
     [Fact]
@@ -175,6 +176,8 @@ public class SinglePlayerTests
         Assert.Equal(FighterSP.playerMode.NORMAL, Player.currentPlayerMode);
         Assert.True(Shown("Punch"));
         Assert.False(Player.gun.activeSelf);
+        Run("wait 5");
+        Assert.Single(Object.FindObjectsOfType<PickUp>());
     }
 
     [Fact]
@@ -229,12 +232,17 @@ public class SinglePlayerTests
     }
 
     [Fact]
-    public void BattleCamerasFrameBothFighters()
+    public void BattleCamerasFrameBothFightersAndSmoothFollowTheWinner()
     {
-        Apart(4);
+        Apart(1.2f);
         Transform camera = GameObject.Find("Main Camera").transform;
         Vector3 mid = (Player.transform.position + Foe.transform.position) / 2;
         Assert.True(Vector3.Dot(camera.forward, (mid - camera.position).normalized) > 0.999f);
+        Foe.health = 5;
+        Run("click UI pressedPunchButton", "wait 1");
+        Vector3 behind = camera.position - Player.transform.position;
+        Assert.Equal(10, new Vector3(behind.x, 0, behind.z).magnitude, 2);
+        Assert.True(Vector3.Dot(camera.forward, (Player.transform.position - camera.position).normalized) > 0.999f);
         Host();
         Join("Rival");
         camera = GameObject.Find("Main Camera").transform;

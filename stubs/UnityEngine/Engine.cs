@@ -72,7 +72,7 @@ namespace UnityEngine
                 else due.due += due.repeat;
                 if (due.target.live) Call(due.target, due.method);
             }
-            foreach (NetworkBehaviour script in Live<NetworkBehaviour>()) script.CheckSyncVars();
+            foreach (NetworkBehaviour script in Object.FindObjectsOfType<NetworkBehaviour>()) script.CheckSyncVars();
             Input.tapped = false;
             Input.down.Clear();
         }
