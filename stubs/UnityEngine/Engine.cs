@@ -68,6 +68,7 @@ namespace UnityEngine
             foreach (MonoBehaviour script in Scripts().Where(s => s.started && s.live)) if (script.live) Call(script, "LateUpdate");
             foreach (Scheduled due in invokes.Where(i => i.due <= Time.time).ToList())
             {
+                if (!invokes.Contains(due)) continue;
                 if (due.repeat < 0 || !due.target) invokes.Remove(due);
                 else due.due += due.repeat;
                 if (due.target.live) Call(due.target, due.method);
