@@ -59,13 +59,13 @@ namespace UnityEngine
                 script.started = true;
                 Call(script, "Start");
             }
-            foreach (MonoBehaviour script in Scripts().Where(s => s.started && s.live)) if (script.live) Call(script, "Update");
+            foreach (MonoBehaviour script in Scripts().Where(s => s.started && s.live)) Call(script, "Update");
             if (Time.timeScale > 0)
             {
                 foreach (Animator animator in Live<Animator>()) animator.Step(Time.deltaTime);
                 Physics.Step(Time.deltaTime);
             }
-            foreach (MonoBehaviour script in Scripts().Where(s => s.started && s.live)) if (script.live) Call(script, "LateUpdate");
+            foreach (MonoBehaviour script in Scripts().Where(s => s.started && s.live)) Call(script, "LateUpdate");
             foreach (Scheduled due in invokes.Where(i => i.due <= Time.time).ToList())
             {
                 if (!invokes.Contains(due)) continue;
@@ -78,15 +78,10 @@ namespace UnityEngine
             Input.down.Clear();
         }
 
-        internal static List<MonoBehaviour> Scripts()
-        {
-            return GameObject.all.Where(g => g.inScene).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
-        }
+        /// <summary>The scripts on active objects in the scene, as they stand when the pass begins.</summary>
+        static MonoBehaviour[] Scripts() { return Object.FindObjectsOfType<MonoBehaviour>(); }
 
-        internal static List<T> Live<T>() where T : Behaviour
-        {
-            return GameObject.all.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().Where(b => b.live).ToList();
-        }
+        internal static List<T> Live<T>() where T : Behaviour { return Object.FindObjectsOfType<T>().Where(b => b.live).ToList(); }
 
         internal static void Schedule(MonoBehaviour target, string method, float delay, float repeat)
         {

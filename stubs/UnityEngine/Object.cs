@@ -38,7 +38,7 @@ namespace UnityEngine
         /// <summary>The components of that type on active objects in the scene.</summary>
         public static T[] FindObjectsOfType<T>() where T : Component
         {
-            return GameObject.all.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+            return GameObject.found.SelectMany(g => g.GetComponents<T>()).ToArray();
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -129,7 +129,7 @@ namespace UnityEngine
                     Engine.Call(script, methodName, value == null ? new object[0] : new[] { value });
         }
 
-        static IEnumerable<GameObject> found { get { return all.Where(g => g.inScene && g.activeInHierarchy); } }
+        internal static IEnumerable<GameObject> found { get { return all.Where(g => g.inScene && g.activeInHierarchy); } }
         public static GameObject Find(string name) { return found.FirstOrDefault(g => g.name == name); }
         public static GameObject FindGameObjectWithTag(string tag) { return found.FirstOrDefault(g => g.tag == tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag) { return found.Where(g => g.tag == tag).ToArray(); }

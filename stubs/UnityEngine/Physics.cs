@@ -125,15 +125,12 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
-        static List<Collider> Colliders()
-        {
-            return GameObject.all.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().ToList();
-        }
+        static List<Collider> Colliders() { return Object.FindObjectsOfType<Collider>().ToList(); }
 
         /// <summary>Moves the bodies, then tells both objects of each pair that began or ended touching.</summary>
         internal static void Step(float dt)
         {
-            foreach (Rigidbody body in GameObject.all.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
             {
                 body.transform.position += body.velocity * dt;
                 body.velocity = body.velocity * Math.Max(0, 1 - body.drag * dt);
