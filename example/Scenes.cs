@@ -50,6 +50,7 @@ public static class Scenes
         enemySP.AddComponent<Enemy>();
         Checker("boundary_checker_master", enemySP, Vector3.zero);
         Checker("boundary_checker", enemySP, new Vector3(0, 0, -0.6f));
+        Checker("boundary_checker", enemySP, new Vector3(0, 0, 0.6f));
         fighterMP = FighterMPPrefab();
 
         Engine.AddScene("lobby", Lobby);

@@ -25,6 +25,7 @@ public class Enemy : MonoBehaviour {
 
     FighterSP fighter;
     Rigidbody rb;
+    BoundaryCheck[] checkers;
     float nextAttack;
     float backOffUntil;
     int lastPunchStreak;
@@ -33,6 +34,7 @@ public class Enemy : MonoBehaviour {
     void Start () {
         fighter = GetComponent<FighterSP>();
         rb = GetComponent<Rigidbody>();
+        checkers = GetComponentsInChildren<BoundaryCheck>();
     }
 
     void Update () {
@@ -66,6 +68,14 @@ public class Enemy : MonoBehaviour {
             {
                 attack();
                 nextAttack = Time.time + attackInterval / speed;
+            }
+        }
+        // Stand at the arena's edge rather than walk towards a checker that is outside it.
+        foreach (BoundaryCheck checker in checkers)
+        {
+            if (checker.isOutside && checker.name == "boundary_checker" && Vector3.Dot(velocity, checker.transform.position - transform.position) > 0)
+            {
+                velocity = Vector3.zero;
             }
         }
         rb.velocity = velocity;

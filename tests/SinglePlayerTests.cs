@@ -128,15 +128,15 @@ public class SinglePlayerTests
     }
 
     [Fact]
-    public void ComputerOutsideTheArenaTurnsBack()
+    public void ComputerStopsAtTheArenasEdgeUntilThePlayerComesBack()
     {
         Fight();
-        Place(Player, 0, -6);
-        Place(Foe, 0, -7.9f);
-        Foe.thisPlayerHitTheOpponent();
-        Run("wait 0.5");
-        Assert.True(Foe.transform.Find("boundary_checker_master").GetComponent<BoundaryCheck>().isOutside);
-        Assert.True(Foe.transform.position.z > -8.5f, "it stops backing off at the edge");
+        Run("tilt 0 -0.7 -0.71", "wait 2", "tilt 0 0 -1", "wait 3.5");
+        Assert.Equal("You Lose", Text("FinalText"));
+        Assert.True(Foe.transform.position.z > -8.7f, "it stands at the edge");
+        Run("tilt 0 0.7 -0.71", "wait 2", "tilt 0 0 -1", "wait 1");
+        Assert.True(Player.transform.position.z > -8);
+        Assert.Equal(Enemy.enemyZone_distance.CLOSE, Get<Enemy>("Bruno(Clone)").enemyZone);
     }
 
     [Fact]

@@ -209,6 +209,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         public T GetComponentInParent<T>() where T : class { return gameObject.GetComponentInParent<T>(); }
+
+        public T[] GetComponentsInChildren<T>() where T : class
+        {
+            return gameObject.GetComponents<T>().Concat(transform.children.SelectMany(c => c.GetComponentsInChildren<T>())).ToArray();
+        }
+
         public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
 
         /// <summary>Called when the component joins an object, new or copied.</summary>
