@@ -62,8 +62,7 @@ public class AccelerometerTest : MonoBehaviour {
     {
         _InputDir = getAccelerometer(Input.acceleration);
         t2.text = "raw x= " + Input.acceleration.x + " y= " + Input.acceleration.y + " z= " + Input.acceleration.z * invertZ;
-        // This overwrites the saved-reading text that calibrateAccelerometer put in t1.
-        t1.text = "calibrated x= " + _InputDir.x + " y= " + _InputDir.y + " z= " + _InputDir.z * invertZ;
+        t3.text = "calibrated x= " + _InputDir.x + " y= " + _InputDir.y + " z= " + _InputDir.z * invertZ;
         switch (sliderMode)
         {
             case saved:

@@ -225,6 +225,7 @@ public class Fighter : NetworkBehaviour
 	//SyncVar hook
 	void OnChangeFighterName (string name)
 	{
+		fighterName = name;
 		if (uiController == null) {
 			uiController = GameObject.Find ("UI").GetComponent<ElvaroUIController> ();
 
@@ -320,7 +321,7 @@ public class Fighter : NetworkBehaviour
 
 		uiController = GameObject.Find ("UI").GetComponent<ElvaroUIController> ();
 		calibrateAccelerometer ();
-		mobile = true;
+		mobile = mobile || Application.isMobilePlatform;
 	}
 
 
@@ -376,6 +377,7 @@ public class Fighter : NetworkBehaviour
 	[Client]
 	void OnPunchStreakChanged (int streak)
 	{
+		punchStreak = streak;
 		print ("updating punch streak on client to " + streak);
 		uiController.setSmackSlider (this.transform.name, streak);
 	}
@@ -420,6 +422,7 @@ public class Fighter : NetworkBehaviour
 			uiController.setHealth (this.transform.name, health);
 		} else {
 			health = 0;
+			uiController.setHealth (this.transform.name, health);
 		}
 
 	}
@@ -464,7 +467,7 @@ public class Fighter : NetworkBehaviour
 				CmdSomeonePunchedMe (damagerTransformName);
 			}
 
-			if (health >= damage) {
+			if (health > getDamageAmount (fighterMove)) {
 
 				Debug.Log (this.name + " received a punch");
 				playReceiveAnim (fighterMove);
@@ -489,7 +492,9 @@ public class Fighter : NetworkBehaviour
 		dead = true;
 		PlayerCounter.s_instance.playerDied ();
 		Camera.main.GetComponent<SmoothFollow> ().enabled = true;
-		Camera.main.GetComponent<SmoothFollow> ().target = opponentGameObject.transform;
+		if (opponentGameObject != null) {
+			Camera.main.GetComponent<SmoothFollow> ().target = opponentGameObject.transform;
+		}
 		this.enabled = false;
 
 
@@ -586,6 +591,7 @@ public class Fighter : NetworkBehaviour
 	[Client]
 	void updateHealthUI (float newHealth)
 	{
+		health = newHealth;
 		uiController.setHealth (this.transform.name, newHealth);
 
 	}
@@ -607,8 +613,8 @@ public class Fighter : NetworkBehaviour
 		if (this.transform.name == playerNameFrom) {
 			if (!isLocalPlayer) {
 				performGrappleOnNpc ();   
+				GameObject.Find (playerNameTo).GetComponent<Fighter> ().receiveGrapple (this.gameObject);
 			}
-			GameObject.Find (playerNameTo).GetComponent<Fighter> ().receiveGrapple (this.gameObject);
 		}
 	}
 
@@ -862,7 +868,7 @@ public class Fighter : NetworkBehaviour
 		if (!isLocalPlayer) {
 			return;
 		}
-		if(!opponent.invulnerable){
+		if(opponent != null && !opponent.invulnerable){
 			float distance = Vector3.Distance (this.transform.position, opponentGameObject.transform.position);
 			print ("distance to opponent is " + distance);
 

@@ -91,7 +91,7 @@ public class FighterSP : MonoBehaviour {
 
         //Calibrating accelerometer
         calibrateAccelerometer();
-        mobile = true;
+        mobile = mobile || Application.isMobilePlatform;
     }
 
     public void changeToRifleMode()
@@ -330,6 +330,7 @@ public class FighterSP : MonoBehaviour {
         }
         else{
             health = 0;
+            uiController.setHealth(transform.name, health);
         }
         
     }
@@ -384,8 +385,8 @@ public class FighterSP : MonoBehaviour {
     }
 
     /// <summary>
-    /// The amount subtracted comes from the move through getDamageAmount. The damage argument only
-    /// decides whether this hit is fatal.
+    /// The amount subtracted comes from the move through getDamageAmount, and a hit that would take
+    /// all the health left is fatal.
     /// </summary>
     public void receiveDamage(FighterMoves fighterMove, float damage){
 
@@ -398,7 +399,7 @@ public class FighterSP : MonoBehaviour {
             {
                 opponent.thisPlayerHitTheOpponent();
             }
-            if(health >= damage)
+            if(health > getDamageAmount(fighterMove))
             {
                 Debug.Log(name + " received a punch");
                 if(currentPlayerMode == playerMode.RIFLE)

@@ -18,7 +18,7 @@ public class MovementArea : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.name=="boundary_checker")
+        if (other.tag=="boundary_checker")
         {
             other.GetComponent<BoundaryCheck>().isOutside = false;
         }

@@ -16,7 +16,7 @@ public class SmoothFollow : MonoBehaviour
 			return;
  
 		// Calculate the current rotation angles
-		float wantedRotationAngle = -target.eulerAngles.y;
+		float wantedRotationAngle = target.eulerAngles.y;
 		float wantedHeight = target.position.y + height;
  
 		// Lerp factor is damping times deltaTime; at 60 fps and rotationDamping 3, each frame
@@ -36,8 +36,8 @@ public class SmoothFollow : MonoBehaviour
 		// Set the position of the camera on the x-z plane to:
 		// distance meters behind the target
 		transform.position = target.position;
-		// Yaw moves toward the negated target yaw, e.g. target at 30 degrees pulls the camera to
-		// -30, then it sits distance units back.
+		// Yaw moves toward the target's yaw, e.g. target at 30 degrees pulls the camera to 30,
+		// then it sits distance units back.
 		transform.position -= currentRotation * Vector3.forward * distance;
  
 		// Set the height of the camera

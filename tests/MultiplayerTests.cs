@@ -74,6 +74,8 @@ public class MultiplayerTests
         Assert.Equal(FighterStates.TAKEGRAPPLE, Host1.currentState);
         Run("wait 3");
         Assert.Equal(60, Host1.health);
+        Run("wait 3", "click UI pressedSmackButton", "wait 3.05");
+        Assert.Equal(80, rival.health);
     }
 
     [Fact]
@@ -101,7 +103,7 @@ public class MultiplayerTests
         Join("Third");
         Run("remote 3 CmdPlayerDied 3", "wait 3.1");
         Assert.False(Shown("EndingScreen"));
-        Host1.health = 5;
+        Host1.health = 10;
         Run("remote 2 CmdPlayerPunched 2 punch", "wait 2.9");
         Assert.True(Host1.dead);
         Assert.Same(rival.transform, Get<SmoothFollow>("Main Camera").target);

@@ -7,7 +7,7 @@ using static Game;
 public class RuleTests
 {
     [Fact]
-    public void DamageFollowsTheMoveAndOnlyHealthUnderTheHitsDamageIsFatal()
+    public void DamageFollowsTheMoveAndAHitTakingAllHealthLeftIsFatal()
     {
         Apart(3);
         float[] expected = { 10, 30, 10, 30, 20, 0 };
@@ -19,12 +19,8 @@ public class RuleTests
             Assert.Equal(100 - expected[move], Foe.health);
         }
         Foe.currentState = FighterStates.IDLE;
-        Foe.health = 10;
+        Foe.health = 30;
         Foe.receiveDamage(FighterMoves.BIGPUNCH, 10);
-        Assert.Equal(-20, Foe.health);
-        Assert.True(Foe.enabled);
-        Foe.currentState = FighterStates.IDLE;
-        Foe.receiveDamage(FighterMoves.SMALLPUNCH, 10);
         Assert.Equal(0, Foe.health);
         Assert.False(Foe.enabled);
     }

@@ -137,6 +137,11 @@ public class SinglePlayerTests
         Run("tilt 0 0.7 -0.71", "wait 2", "tilt 0 0 -1", "wait 1");
         Assert.True(Player.transform.position.z > -8);
         Assert.Equal(Enemy.enemyZone_distance.CLOSE, Get<Enemy>("Bruno(Clone)").enemyZone);
+        Place(Foe, 0, -9);
+        Run("wait 0.1");
+        Place(Foe, 0, 0);
+        Run("wait 0.1");
+        Assert.DoesNotContain(Foe.GetComponentsInChildren<BoundaryCheck>(), checker => checker.isOutside);
     }
 
     [Fact]
@@ -243,6 +248,9 @@ public class SinglePlayerTests
         Vector3 behind = camera.position - Player.transform.position;
         Assert.Equal(10, new Vector3(behind.x, 0, behind.z).magnitude, 2);
         Assert.True(Vector3.Dot(camera.forward, (Player.transform.position - camera.position).normalized) > 0.999f);
+        Player.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Run("wait 3");
+        Assert.True(camera.position.x < Player.transform.position.x - 9.9f, "behind the winner");
         Host();
         Join("Rival");
         camera = GameObject.Find("Main Camera").transform;

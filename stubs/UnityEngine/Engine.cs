@@ -153,6 +153,8 @@ namespace UnityEngine
         /// <summary>Set by Quit: the host should end the program.</summary>
         public static bool quitting { get; internal set; }
         public static void Quit() { quitting = true; }
+        /// <summary>The stand-in plays a phone.</summary>
+        public static bool isMobilePlatform { get { return true; } }
         public static void OpenURL(string url) { Console.WriteLine("Open URL: " + url); }
     }
 
