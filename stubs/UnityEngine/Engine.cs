@@ -75,7 +75,6 @@ namespace UnityEngine
             }
             foreach (NetworkBehaviour script in Object.FindObjectsOfType<NetworkBehaviour>()) script.CheckSyncVars();
             Input.tapped = false;
-            Input.down.Clear();
         }
 
         /// <summary>The scripts on active objects in the scene, as they stand when the pass begins.</summary>
@@ -118,21 +117,15 @@ namespace UnityEngine
     public static class Input
     {
         internal static bool tapped;
-        internal static readonly HashSet<string> down = new HashSet<string>();
-        /// <summary>Axes and held buttons, as the host sets them.</summary>
-        public static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        public static readonly HashSet<string> held = new HashSet<string>();
 
         public static Vector3 acceleration { get; set; }
         public static Vector3 mousePosition { get; private set; }
 
-        public static float GetAxis(string axisName) { float value; return axes.TryGetValue(axisName, out value) ? value : 0f; }
-        public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
-        public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
+        /// <summary>A phone has no keyboard: no axis moves and no button is held.</summary>
+        public static float GetAxis(string axisName) { return 0f; }
+        public static bool GetButton(string buttonName) { return false; }
+        public static bool GetButtonDown(string buttonName) { return false; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && tapped; }
-
-        /// <summary>A button pressed down for this frame.</summary>
-        public static void Press(string buttonName) { down.Add(buttonName); }
 
         /// <summary>A touch at a screen point, for this frame.</summary>
         public static void Tap(Vector3 screenPoint)
