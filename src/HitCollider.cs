@@ -29,19 +29,19 @@ public class HitCollider : MonoBehaviour {
 				// no damage.
 				if(owner.attacking)
 				{
-					Fighter emeny = other.gameObject.GetComponent<Fighter>();
+					Fighter enemy = other.gameObject.GetComponent<Fighter>();
 					// Multiplayer also passes the attacker's name.
-					emeny.receiveDamage(owner.currentMove, damage,owner.transform.name);
-					Debug.Log("HitCollider Hit " + emeny + " with " + owner.currentMove.ToString());
+					enemy.receiveDamage(owner.currentMove, damage,owner.transform.name);
+					Debug.Log("HitCollider Hit " + enemy + " with " + owner.currentMove.ToString());
 				}
 			}
 			else
 			{	
 				if(ownerSP.attacking)
 				{
-					FighterSP emeny = other.gameObject.GetComponent<FighterSP>();
-					emeny.receiveDamage(ownerSP.currentMove,damage);
-					Debug.Log("HitCollider Hit " + emeny + " with " + ownerSP.currentMove.ToString());
+					FighterSP enemy = other.gameObject.GetComponent<FighterSP>();
+					enemy.receiveDamage(ownerSP.currentMove,damage);
+					Debug.Log("HitCollider Hit " + enemy + " with " + ownerSP.currentMove.ToString());
 				}
 			}
 		}
