@@ -53,8 +53,7 @@ public class AccelerometerTest : MonoBehaviour {
 
     Vector3 getAccelerometer(Vector3 accelerator)
     {
-        var fixedAcceleration = calibrationMatrix.MultiplyVector(accelerator);
-        return fixedAcceleration;
+        return calibrationMatrix.MultiplyVector(accelerator);
     }
 
     

@@ -1004,8 +1004,7 @@ public class Fighter : NetworkBehaviour
 
 	Vector3 getAccelerometer (Vector3 acceleration)
 	{
-		Vector3 accel = calibrationQuaternion * acceleration;
-		return accel;
+		return calibrationQuaternion * acceleration;
 	}
 
 

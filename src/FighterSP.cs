@@ -693,9 +693,7 @@ public class FighterSP : MonoBehaviour {
 
     Vector3 getAccelerometer(Vector3 acceleration) {
 
-        Vector3 realAccel = calibrationQuaternion * acceleration;
-
-        return realAccel;
+        return calibrationQuaternion * acceleration;
 
     }
 
